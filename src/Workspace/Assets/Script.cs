@@ -144,6 +144,7 @@ public class SimulationScript : MonoBehaviour
                 }
                 else
                 {
+                    particles[i].SetActive(true);
                     string[] pos = (particleData[i].Split(':')[1]).Split(';')[0].Split(',');
                     particles[i].transform.position = new Vector3(float.Parse(pos[0]), float.Parse(pos[1]));
                     float rad = float.Parse(particleData[i].Split(':')[0]);

@@ -41,16 +41,7 @@ public class GameObject : Object
     public void SendMessage(string methodName)
     {
         foreach (Component c in components)
-        {
-            try
-            {
-                c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null);
-            }
-            catch (Exception e)
-            {
-                Console.WriteLine($"{e.GetType().Name}: {e.Message}");
-            }
-        }
+            c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(c, null);
     }
 }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -32,8 +33,12 @@ public class PlayerTests
     public void PlayPause() => Check(Simulate + "Space\nplaypause\n", 4, Frame("0.00s", First, "play"), Frame("0.10s", First));
 
     [Fact]
-    public void Steps() => Check(Simulate + "Space\nN\nnext\nB\nprev\nprev\n", 6,
-        Frame("0.20s", Third, "play"), Frame("0.10s", Second, "play"), Frame("0.00s", First, "play"), Frame("0.00s", First, "play"));
+    public void Steps()
+    {
+        CultureInfo.CurrentCulture = new("de-DE");
+        Check(Simulate + "Space\nN\nnext\nB\nprev\nprev\n", 6,
+            Frame("0,20s", Third, "play"), Frame("0,10s", Second, "play"), Frame("0,00s", First, "play"), Frame("0,00s", First, "play"));
+    }
 
     [Fact]
     public void ReloadAndBack() => Check(Simulate + "\n\nreload\n\nback\n", 6, Frame("", First), Frame("0.10s", First), "path:  | frame rate: 60");

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,9 +22,9 @@ public static class Player
             {
                 string[] pair = word.Trim().Split('=');
                 if (pair[0] == "slider")
-                    menu.onValueChange(float.Parse(pair[1]));
+                    menu.onValueChange(float.Parse(pair[1], CultureInfo.InvariantCulture));
                 else if (pair.Length > 1)
-                    Input.axes[pair[0]] = float.Parse(pair[1]);
+                    Input.axes[pair[0]] = float.Parse(pair[1], CultureInfo.InvariantCulture);
                 else if (Enum.TryParse(pair[0], out KeyCode key))
                     Input.keys.Add(key);
                 else

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 using SimpleFileBrowser;
 
 public static class CrossSceneStorage
@@ -103,8 +104,8 @@ public class SimulationScript : MonoBehaviour
             else
             {
                 string[] pos = (particleData[i].Split(':')[1]).Split(';')[0].Split(',');
-                particles[i] = Instantiate(particlePrefab, new Vector3(float.Parse(pos[0]), float.Parse(pos[1])), Quaternion.Euler(0, 0, float.Parse(particleData[i].Split(';')[1]) * Mathf.Rad2Deg));
-                float rad = float.Parse(particleData[i].Split(':')[0]);
+                particles[i] = Instantiate(particlePrefab, new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture)), Quaternion.Euler(0, 0, float.Parse(particleData[i].Split(';')[1], CultureInfo.InvariantCulture) * Mathf.Rad2Deg));
+                float rad = float.Parse(particleData[i].Split(':')[0], CultureInfo.InvariantCulture);
                 particles[i].transform.localScale = new Vector3(2 * rad, 2 * rad, 1);
             }
         }
@@ -146,10 +147,10 @@ public class SimulationScript : MonoBehaviour
                 {
                     particles[i].SetActive(true);
                     string[] pos = (particleData[i].Split(':')[1]).Split(';')[0].Split(',');
-                    particles[i].transform.position = new Vector3(float.Parse(pos[0]), float.Parse(pos[1]));
-                    float rad = float.Parse(particleData[i].Split(':')[0]);
+                    particles[i].transform.position = new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture));
+                    float rad = float.Parse(particleData[i].Split(':')[0], CultureInfo.InvariantCulture);
                     particles[i].transform.localScale = new Vector3(2 * rad, 2 * rad,1);
-                    particles[i].transform.rotation = Quaternion.Euler(0, 0, float.Parse(particleData[i].Split(';')[1]) * Mathf.Rad2Deg);
+                    particles[i].transform.rotation = Quaternion.Euler(0, 0, float.Parse(particleData[i].Split(';')[1], CultureInfo.InvariantCulture) * Mathf.Rad2Deg);
                 }
             }
 
